@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls.WebParts;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.WebControls;
-using Microsoft.SharePoint.WebPartPages;
 using Dienstfahrten.ControlTemplates.Dienstfahrten;
 using System.Web.UI.WebControls;
 using Dienstfahrten.Logging;

@@ -3,7 +3,6 @@ namespace Dienstfahrten.EventReceiverDienstfahrtpers
     using System;
     using System.Security.Permissions;
     using Microsoft.SharePoint;
-    using Microsoft.SharePoint.Security;
     using global::Dienstfahrten.Logging;
     /// <summary>
     /// List item events

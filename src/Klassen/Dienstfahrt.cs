@@ -1,6 +1,5 @@
 using Dienstfahrten.Logging;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Workflow;
 using System;
 
 namespace Dienstfahrten.Klassen

@@ -3,7 +3,6 @@ using System.Linq;
 
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Workflow;
 
 namespace Dienstfahrten.Klassen
 {

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.SharePoint;
 using System.Security.Permissions;
-using Microsoft.SharePoint.Security;
 using Microsoft.SharePoint.Administration;
 using Microsoft.SharePoint.WebControls;
 using Microsoft.SharePoint.Utilities;

@@ -6,9 +6,12 @@ using Microsoft.SharePoint;
 
 namespace Dienstfahrten.Logging
 {
+    internal sealed partial class Log
+    {
     /// <summary>
     /// Der Error Typ, ob Fehler, von einer Information oder Warnung
     /// </summary>
-    enum Level { Info, Warning, Error, Verbose };
+    public enum Level { Info, Warning, Error, Verbose };
+    }
    
 }
