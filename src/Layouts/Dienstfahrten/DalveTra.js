@@ -1,0 +1,1 @@
+/* Skript der Dienstfahrten-Webparts; beide registrieren es, aufgerufen wird nichts daraus. */
