@@ -36,7 +36,7 @@ namespace Dienstfahrten.Dienstfahrten
             log = new Log();
 
             // init runs on every request, including postbacks, so error labels and info texts
-            // start hidden and the date field is reset to today before any click handler runs.
+            // start hidden; the date field is set to today on the first request only.
             init();
             //load data
             if (!Page.IsPostBack) {
@@ -54,7 +54,7 @@ namespace Dienstfahrten.Dienstfahrten
             //Favoriten laden
             Dienstfahrt df = new Dienstfahrt(currentWeb);
             DienstfahrtListe favTable = new DienstfahrtListe(currentWeb);
-            grdFavoriten.DataSource = favTable.getFavorites(string.Empty);
+            grdFavoriten.DataSource = helper.sortiere(favTable.getFavorites(string.Empty), ViewState);
             grdFavoriten.DataBind();          //fÃ¼llt die GridView per ViewState
             //DienstfahrtenAktuell laden
             DienstfahrtListe dfTable = new DienstfahrtListe(currentWeb);
@@ -101,7 +101,10 @@ namespace Dienstfahrten.Dienstfahrten
             lblinputVonError.Visible = false;
             lblinputNachError.Visible = false;
             lblinputStreckeEinfachError.Visible = false;
-            inputDatum.SelectedDate = DateTime.Now;
+            if (!Page.IsPostBack)
+            {
+                inputDatum.SelectedDate = DateTime.Now;
+            }
 
             lbldfbtnVerschickenInfo.Visible = false;
             // SPversionPath is a field initializer, so it is already set before Page_Load calls
@@ -128,9 +131,8 @@ namespace Dienstfahrten.Dienstfahrten
                         inputNach.Text = respItem.Nach;
                         inputStreckeEinfach.Text = respItem.Einfach.ToString();
 
-                        // A favourite stores only its total, so a positive total restores the
-                        // round-trip checkbox.
-                        if (respItem.Gesamt > 0) {
+                        // A round trip is one whose total is greater than its one-way distance.
+                        if (respItem.Gesamt > respItem.Einfach) {
                             cbxGesamt.Checked = true;
                         }
                         else {
@@ -361,9 +363,9 @@ namespace Dienstfahrten.Dienstfahrten
 
             //save search criteria in viewstate
             this.ViewState["SortExpression"] = e.SortExpression;
-            // Only the sort state is stored; the grid is not rebound here, so the order applies
-            // whenever the data is next loaded.
             this.ViewState["SortDirection"] = setDirection;
+            // Refresh the GridView in the new order.
+            loadData(currentWeb);
         }
 
 

@@ -201,6 +201,24 @@ namespace Dienstfahrten.Klassen
             return sum.ToString();
         }
 
+        /// <summary>
+        /// Sortiert die Zeilen nach der im ViewState gespeicherten Spalte (SortExpression) und
+        /// Richtung (SortDirection); ohne gespeicherte Spalte bleibt die Reihenfolge.
+        /// </summary>
+        public static List<Object> sortiere(List<Object> liste, System.Web.UI.StateBag viewState)
+        {
+            if (viewState["SortExpression"] == null)
+            {
+                return liste;
+            }
+            Func<Object, Object> spalte = o => System.Web.UI.DataBinder.Eval(o, viewState["SortExpression"].ToString());
+            if ((SortDirection?)viewState["SortDirection"] == SortDirection.Descending)
+            {
+                return liste.OrderByDescending(spalte).ToList();
+            }
+            return liste.OrderBy(spalte).ToList();
+        }
+
         public enum Seite
         {
             dienstfahrt = 0,

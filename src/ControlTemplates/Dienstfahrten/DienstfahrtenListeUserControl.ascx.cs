@@ -63,7 +63,7 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
             {
                 //Dienstfahrten des aktuellen MOnats
                 list = dl.getListbyMonat(DateTime.Now.Month, DateTime.Now.Year,false, false,null);
-                grdDienstfahrtListe.DataSource = list;
+                grdDienstfahrtListe.DataSource = helper.sortiere(list, ViewState);
                 grdDienstfahrtListe.DataBind();
                 menuUserControl.setMenuAktiv(amDiv, listMenuDivs);
                 lblSummierteStrecke.Text = helper.berechneSummeDienstfahrtenKM(list);
@@ -95,7 +95,8 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
         /// <summary>
         /// Rebuilt on every request because the list is not kept between postbacks. It must contain
         /// every menu div so that setMenuAktiv can switch all other entries off. The info labels
-        /// start hidden, so only a handler running in this request can show a message.
+        /// start hidden, so only a handler running in this request can show a message. The date
+        /// pickers are emptied on the first request only, so a custom range entered survives.
         /// </summary>
         private void init()
         {
@@ -129,8 +130,11 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
             lblbtnVerschickenInfo.Visible = false;
             lblCustomZeitraumInfo.Visible = false;
 
-            inputDatumStart.SelectedDate = DateTime.MinValue;
-            inputDatumEnde.SelectedDate = DateTime.MinValue;
+            if (!Page.IsPostBack)
+            {
+                inputDatumStart.SelectedDate = DateTime.MinValue;
+                inputDatumEnde.SelectedDate = DateTime.MinValue;
+            }
             
         }
 
@@ -335,7 +339,7 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
             {
                 l.AddRange(dl.getListByDatum(start, ende,false, true,null));
             }
-            grdDienstfahrtListe.DataSource = l;
+            grdDienstfahrtListe.DataSource = helper.sortiere(l, ViewState);
             grdDienstfahrtListe.DataBind();
             hiddenZeitspanne.Value = "custom";
             lblSummierteStrecke.Text = helper.berechneSummeDienstfahrtenKM(l);
@@ -636,7 +640,7 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
                 }
 
                 //bind to grid
-                grdDienstfahrtListe.DataSource = l;
+                grdDienstfahrtListe.DataSource = helper.sortiere(l, ViewState);
                 grdDienstfahrtListe.DataBind();
                 hiddenZeitspanne.Value = zeitraum;
                 lblSummierteStrecke.Text = helper.berechneSummeDienstfahrtenKM(l);
@@ -680,15 +684,17 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
         #region Grid Handling
         
         /// <summary>
-        /// Only stores the new page index. The grid shows the change when it is next bound.
+        /// Stores the new page index and binds the grid again, so the page is shown.
         /// </summary>
         protected void grdViewDienstfahrtListe_PageIndexChanging(Object sender, GridViewPageEventArgs e)
         {
             grdDienstfahrtListe.PageIndex = e.NewPageIndex;
+            loadData(currentWeb);
         }
 
         /// <summary>
-        /// Keeps the sort column and direction in ViewState. Clicking the same column again flips
+        /// Keeps the sort column and direction in ViewState and binds the grid again in that
+        /// order. Clicking the same column again flips
         /// the direction. Clicking a new column starts ascending. Example: "Datum" asc, then
         /// "Datum" again gives desc, then "KM" gives asc.
         /// </summary>
@@ -712,6 +718,7 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
 
             this.ViewState["SortExpression"] = e.SortExpression;
             this.ViewState["SortDirection"] = newSortDirection;
+            loadData(currentWeb);
         }
 
         protected void TemplateUpdate_grdDienstfahrtListe(Object sender, GridViewRowEventArgs e)

@@ -73,13 +73,14 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
             //Wenn User noch nicht in Config gepflegt ist, redirect zur Config-Seite
             Konfiguration konfig = new Konfiguration(currentWeb);
             // No stored settings for the user means the settings page is forced and highlighted.
+            // Otherwise the trip page is the start page; a postback keeps the page the user is on.
             konfig = (Konfiguration)konfig.getByUser(currentWeb.CurrentUser);
             if (konfig == null)
             {
                 setSeite(helper.Seite.konfiguration); 
                 setMenuAktiv(konfDiv, menuDivs);
             }
-            else
+            else if (!Page.IsPostBack)
             {
                 setSeite(helper.Seite.dienstfahrt);
                 setMenuAktiv(dfDiv, menuDivs);
