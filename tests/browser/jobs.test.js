@@ -94,20 +94,24 @@ test('4 Dienstfahrt erfassen: Prüfung, eingegebenes Datum, Hin- und Rückfahrt'
   assert.equal(await text('lbldfSummierteStrecke'), '70');
 });
 
-test('5 Favoriten: speichern, als einfache Fahrt laden, löschen', async () => {
-  await seite.fill('[id$=inputVon]', 'Fulda');
-  await seite.fill('[id$=inputNach]', 'Gießen');
-  await seite.fill('[id$=inputStreckeEinfach]', '20');
-  await klick(seite, '[id$=_Favorit]');
-  assert.deepEqual((await zeilen('grdFavoriten')).map((z) => z.slice(1, 5)), [['Fulda', 'Gießen', '20', '20']]);
+test('5 Favoriten: speichern, sortieren, als einfache Fahrt laden, löschen', async () => {
+  for (const [von, km] of [['Fulda', 20], ['Alsfeld', 15]]) {
+    await seite.fill('[id$=inputVon]', von);
+    await seite.fill('[id$=inputNach]', 'Gießen');
+    await seite.fill('[id$=inputStreckeEinfach]', String(km));
+    await klick(seite, '[id$=_Favorit]');
+  }
+  assert.deepEqual((await zeilen('grdFavoriten')).map((z) => z.slice(1, 5)), [['Fulda', 'Gießen', '20', '20'], ['Alsfeld', 'Gießen', '15', '15']]);
+  await klick(seite, '[id$=grdFavoriten] a:text-is("Von")');
+  assert.deepEqual((await zeilen('grdFavoriten')).map((z) => z[1]), ['Alsfeld', 'Fulda']);
 
-  await klick(seite, '[id*=imgbtnGetDienstfahrt]');
+  await klick(seite, '[id$=grdFavoriten] tr:has-text("Fulda") [id*=imgbtnGetDienstfahrt]');
   assert.equal(await seite.inputValue('[id$=inputVon]'), 'Fulda');
   assert.equal(await seite.inputValue('[id$=inputStreckeEinfach]'), '20');
   assert.ok(!(await seite.isChecked('[id$=cbxGesamt]')), 'eine einfache Fahrt bleibt einfach');
 
-  await klick(seite, '[id*=imgbtnDelFavorit]');
-  assert.equal((await zeilen('grdFavoriten')).length, 0);
+  await klick(seite, '[id$=grdFavoriten] tr:has-text("Fulda") [id*=imgbtnDelFavorit]');
+  assert.deepEqual((await zeilen('grdFavoriten')).map((z) => z[1]), ['Alsfeld']);
 });
 
 test('6 Dienstfahrt in der Tabelle der Dienstfahrtseite löschen', async () => {
