@@ -26,18 +26,13 @@ namespace Microsoft.SharePoint.Administration
 
     public enum TraceSeverity
     {
-        None,
         Unexpected,
         Monitorable,
-        High,
-        Medium,
         Verbose
     }
 
     public enum EventSeverity
     {
-        None,
-        Error,
         Warning,
         Information,
         Verbose
@@ -49,12 +44,10 @@ namespace Microsoft.SharePoint.Administration
         {
             Name = name;
             TraceSeverity = traceSeverity;
-            EventSeverity = eventSeverity;
         }
 
         public string Name { get; private set; }
         public TraceSeverity TraceSeverity { get; private set; }
-        public EventSeverity EventSeverity { get; private set; }
         public SPDiagnosticsArea Area { get; internal set; }
     }
 
@@ -81,10 +74,7 @@ namespace Microsoft.SharePoint.Administration
 
         protected SPDiagnosticsServiceBase(string name, SPFarm farm)
         {
-            Name = name;
         }
-
-        public string Name { get; private set; }
 
         public Dictionary<string, SPDiagnosticsArea> Areas
         {

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Microsoft.SharePoint
 {
-    public class SPListCollection : IEnumerable
+    public class SPListCollection
     {
         private readonly List<SPList> lists = new List<SPList>();
         private readonly SPWeb web;
@@ -47,11 +47,6 @@ namespace Microsoft.SharePoint
             SPList list = new SPList(web, title, url);
             lists.Add(list);
             return list;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return lists.GetEnumerator();
         }
     }
 
@@ -314,7 +309,6 @@ namespace Microsoft.SharePoint
             SPField feld = typ == "User" ? new SPFieldUser() : new SPField();
             feld.Id = id;
             feld.InternalName = name;
-            feld.TypeAsString = typ;
             feld.ParentList = list;
             felder.Add(feld);
         }
@@ -324,7 +318,6 @@ namespace Microsoft.SharePoint
     {
         public Guid Id { get; internal set; }
         public string InternalName { get; internal set; }
-        public string TypeAsString { get; internal set; }
         internal SPList ParentList;
     }
 

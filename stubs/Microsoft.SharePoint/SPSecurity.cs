@@ -69,11 +69,6 @@ namespace Microsoft.SharePoint
     {
         private readonly List<SPRoleDefinition> bindungen = new List<SPRoleDefinition>();
 
-        public int Count
-        {
-            get { return bindungen.Count; }
-        }
-
         public void Add(SPRoleDefinition roleDefinition)
         {
             if (!bindungen.Contains(roleDefinition))

@@ -144,11 +144,6 @@ namespace Microsoft.SharePoint
             this.users = users;
         }
 
-        public int Count
-        {
-            get { return users.Count; }
-        }
-
         public IEnumerator GetEnumerator()
         {
             return users.GetEnumerator();
