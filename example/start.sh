@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Startet die Beispiel-Website: baut das Projekt, legt die Website nach shared/DESIGN.md an und
+# Startet die Beispiel-Website: baut das Projekt, legt die Website an und
 # startet mono-fastcgi-server4 und nginx auf 127.0.0.1, bis das Skript beendet wird.
 # Einstellungen: DF_PORT (8080), DF_SITE (Ordner der Website), DF_BENUTZER (angemeldetes Konto),
 # DF_FEATURE=false (ohne das Feature "Dienstfahrten Listen").

@@ -138,17 +138,22 @@ test('8 Liste: Zeiträume, Verschickte, eigener Zeitraum, Senden, Löschen', asy
   await klick(seite, 'text=Dienstfahrt erfassen');
   await fahrt(`05.02.${jahr}`, 'Februar', 10);
   await fahrt(`06.${monat}.${jahr}`, 'Heute', 7);
+  await fahrt(`05.05.${jahr - 1}`, 'Vorjahr', 3);
+  await fahrt(`05.05.${jahr + 1}`, 'Folgejahr', 4);
   await klick(seite, 'text=Dienstfahrtenliste');
   assert.ok(await aktiv('amDiv'));
   assert.deepEqual((await zeilen('grdDienstfahrtListe')).map((z) => z[1]), ['Heute']);
 
-  const erwartet = { aj: 2, aq: null, q1: 1, q2: 0, q3: 0, q4: null, hj1: 1, hj2: null, q4vj: 0, vj: 0, q1nj: 0, nj: 0, am: 1, feb: 1, jan: 0 };
+  const erwartet = { aj: 2, aq: null, q1: 1, q2: 0, q3: 0, q4: null, hj1: 1, hj2: null, q4vj: 0, vj: 1, q1nj: 0, nj: 1, am: 1, feb: 1, jan: 0 };
+  const eigene = { vj: 'Vorjahr', nj: 'Folgejahr' };
   const keys = ['aj', 'aq', 'am', 'q1', 'q2', 'q3', 'q4', 'hj1', 'hj2', 'q4vj', 'vj', 'q1nj', 'nj', 'jan', 'feb', 'mrz', 'apr', 'mai', 'jun', 'jul', 'aug', 'sep', 'okt', 'nov', 'dez'];
   for (const key of keys) {
-    await klick(seite, `[id$=${key}Div] a`);
-    assert.ok(await aktiv(`${key}Div`), key);
+    await klick(seite, `[id$=_${key}Div] a`);
+    assert.ok(await aktiv(`_${key}Div`), key);
     assert.ok(await sichtbar('chbxVersand'), `${key}: die Listenseite bleibt`);
-    if (erwartet[key] != null) assert.equal((await zeilen('grdDienstfahrtListe')).length, erwartet[key], key);
+    const liste = (await zeilen('grdDienstfahrtListe')).map((z) => z[1]);
+    if (erwartet[key] != null) assert.equal(liste.length, erwartet[key], key);
+    if (eigene[key]) assert.deepEqual(liste, [eigene[key]], key);
   }
 
   await klick(seite, '[id$=ajDiv] a');
