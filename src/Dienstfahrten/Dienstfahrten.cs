@@ -49,7 +49,7 @@ namespace Dienstfahrten.Dienstfahrten
             
             #region test Listen für Fehler
             // Creating Konfiguration and Dienstfahrt looks the lists up. Any exception in this
-            // block, including from loading the controls, is replaced by the hint label.
+            // block, including from loading the controls, is logged and replaced by the hint label.
             try
             {
                 Konfiguration konf = new Konfiguration(SPContext.Current.Web);
@@ -82,8 +82,9 @@ namespace Dienstfahrten.Dienstfahrten
                 menuControl.loadData(SPContext.Current.Web);
                 #endregion
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                new Log().Error(ex);
                 this.Controls.Add(new Label { Text = "No Dienstfahrten SharePoint list(s) found. Please activate Site-Feature 'Dienstfahrten Listen'!" });
             }
             #endregion

@@ -160,6 +160,10 @@ namespace Dienstfahrten.Dienstfahrten
         protected void btnSaveFavorit_click(object sender, System.EventArgs e) {
             //speichert die Dienstfahrt als Favorit
             saveDienstfahrt(true);
+            // Bei Eingabefehlern bleiben die Eingaben stehen.
+            if (_valiErrors > 0) {
+                return;
+            }
 
             //initialisierung der Felder
             inputDatum.SelectedDate = DateTime.Now;
@@ -172,6 +176,10 @@ namespace Dienstfahrten.Dienstfahrten
         protected void btnSaveDienstfahrt_click(object sender, System.EventArgs e) {
             //speichert die Dienstfahrt
             saveDienstfahrt(false);
+            // Bei Eingabefehlern bleiben die Eingaben stehen.
+            if (_valiErrors > 0) {
+                return;
+            }
 
             //initialisierung der Felder
             inputDatum.SelectedDate = DateTime.Now;

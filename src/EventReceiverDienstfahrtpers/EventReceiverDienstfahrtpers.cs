@@ -11,10 +11,10 @@ namespace Dienstfahrten.EventReceiverDienstfahrtpers
     {
 
     
-        public override void ItemAdding(SPItemEventProperties properties)
+        public override void ItemAdded(SPItemEventProperties properties)
         {
             // Both events call the base first and then apply the same permission rules.
-            base.ItemAdding(properties);
+            base.ItemAdded(properties);
             EnsureItemSecurity(properties.ListItem);
         }
 

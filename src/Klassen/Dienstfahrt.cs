@@ -213,13 +213,12 @@ namespace Dienstfahrten.Klassen
         }
 
         /// <summary>
-        /// Loads an existing trip and stores it as a new favourite item, leaving the original
-        /// unchanged.
+        /// Loads an existing trip and stores it, with its date, as a new favourite item, leaving
+        /// the original unchanged.
         /// </summary>
         public void saveFavoritToList(int id)
         {
             getById( id);
-            Datum = null;
             Favorit = true;
             saveToList();
         }

@@ -60,7 +60,7 @@ namespace Dienstfahrten.Klassen
             bool favorit = pquery[0] == "True";
             bool verschickt = pquery[1] == "True";
             List<string> queryList = new List<string>();
-            for (int i = 2; i < pquery.Length - 1; i++)
+            for (int i = 2; i < pquery.Length; i++)
             {
                 queryList.Add(pquery[i]);
             }
@@ -182,8 +182,14 @@ namespace Dienstfahrten.Klassen
                                                 <Value Type='DateTime'>{1}</Value>
                                             </Leq>
                                         </And>", start.ToString("yyyy-MM-dd"), ende.ToString("yyyy-MM-dd"));
+            // An extra fragment gets its own And with the date range, so the joined fragments
+            // form one single element.
+            if (!string.IsNullOrEmpty(pquery))
+            {
+                query = "<And>" + query + pquery + "</And>";
+            }
 
-            return getListbyParam(favorit, verschickt, query, pquery);
+            return getListbyParam(favorit, verschickt, query);
         }
 
         /// <summary>

@@ -227,8 +227,8 @@ namespace Dienstfahrten.Klassen
         }
 
         /// <summary>
-        /// On a 2013 or later farm, a site still in 2010 look (UIVersion 4) uses the "14/" folder,
-        /// otherwise "15/"; older farms get an empty prefix.
+        /// On a 2013 or later farm, a site still in 2010 look (UIVersion 4) uses the unversioned
+        /// folders of the 14 hive, otherwise "15/"; older farms get an empty prefix as well.
         /// </summary>
         public static string getSharePointVersionPath()
         {
@@ -237,7 +237,7 @@ namespace Dienstfahrten.Klassen
             {
                 if (SPContext.Current.Web.UIVersion == 4)
                 {
-                    spPath = "14/";
+                    spPath = string.Empty;
                 }
                 else
                 {

@@ -24,6 +24,11 @@ namespace Microsoft.SharePoint
             switch (e.Name.LocalName)
             {
                 case "And":
+                    // Like SharePoint, And takes exactly two conditions.
+                    if (e.Elements().Count() != 2)
+                    {
+                        throw new InvalidOperationException("And needs exactly two conditions.");
+                    }
                     return e.Elements().All(k => Passt(k, werte));
                 case "Eq":
                 case "Geq":

@@ -32,9 +32,10 @@ namespace Dienstfahrten.Tests
             Fahrt(new DateTime(Jahr, 1, 11), "Offen", 6, 6);
             Dienstfahrt verschickt = Fahrt(new DateTime(Jahr, 1, 12), "Verschickt", 7, 7);
             verschickt.saveVerschicktToList(3);
+            new Dienstfahrt(Web).saveFavoritToList(2);
             DienstfahrtListe liste = new DienstfahrtListe(Web);
 
-            Assert.Equal("Favorit", ((Dienstfahrt)liste.getFavorites(string.Empty).Single()).Von);
+            Assert.Equal(new[] { "Favorit", "Offen" }, liste.getFavorites(string.Empty).Cast<Dienstfahrt>().Select(d => d.Von));
             Assert.Equal("Offen", ((Dienstfahrt)liste.getListbyAktuellesJahr(false, false, null).Single()).Von);
             Assert.Equal("Verschickt", ((Dienstfahrt)liste.getListbyAktuellesJahr(false, true, null).Single()).Von);
         }
@@ -64,6 +65,18 @@ namespace Dienstfahrten.Tests
             Assert.Equal("Vorjahr", ((Dienstfahrt)liste.getListbyQuartal4Vorjahr(false, false, null).Single()).Von);
             Assert.Equal("Folgejahr", ((Dienstfahrt)liste.getListbyQuartal1Folgejahr(false, false, null).Single()).Von);
             Assert.Empty(liste.getListbyQuartal2(false, false, null));
+        }
+
+        [Fact]
+        public void Zusaetzliche_Bedingung_schraenkt_die_Abfrage_ein()
+        {
+            Fahrt(new DateTime(Jahr, 6, 1), "Kassel", 1, 1);
+            Fahrt(new DateTime(Jahr, 6, 2), "Fulda", 2, 2);
+            string vonKassel = "<Eq><FieldRef Name='Von' /><Value Type='Text'>Kassel</Value></Eq>";
+            DienstfahrtListe liste = new DienstfahrtListe(Web);
+
+            Assert.Equal("Kassel", ((Dienstfahrt)liste.getListbyParam("False", "False", vonKassel).Single()).Von);
+            Assert.Equal("Kassel", ((Dienstfahrt)liste.getListbyMonat(6, Jahr, false, false, vonKassel).Single()).Von);
         }
 
         [Fact]
@@ -129,10 +142,12 @@ namespace Dienstfahrten.Tests
         {
             Fahrt(new DateTime(Jahr, 4, 4), "Gießen", 10, 10);
             Einstellungen("IT", false);
+            // ein Eintrag, der direkt in der Liste angelegt wird
+            Web.Lists["Dienstfahrten Einstellungen"].Items.Add().Update();
 
-            foreach (string liste in new[] { "Dienstfahrten Liste", "Dienstfahrten Einstellungen" })
+            foreach (SPListItem item in new[] { Web.Lists["Dienstfahrten Liste"].GetItemById(1),
+                Web.Lists["Dienstfahrten Einstellungen"].GetItemById(1), Web.Lists["Dienstfahrten Einstellungen"].GetItemById(2) })
             {
-                SPListItem item = Web.Lists[liste].GetItemById(1);
                 Assert.True(item.HasUniqueRoleAssignments);
                 string rechte = string.Join(" ", item.RoleAssignments.Cast<SPRoleAssignment>().Select(r =>
                     r.LoginName + ":" + string.Join(",", r.RoleDefinitionBindings.Cast<SPRoleDefinition>().Select(d => d.Name))));

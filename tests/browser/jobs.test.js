@@ -88,6 +88,7 @@ test('4 Dienstfahrt erfassen: Prüfung, eingegebenes Datum, Hin- und Rückfahrt'
   await seite.fill('[id$=inputStreckeEinfach]', 'abc');
   await klick(seite, '[id$=imgSaveDienstfahrt]');
   for (const id of ['lblinputDatumError', 'lblinputVonError', 'lblinputNachError', 'lblinputStreckeEinfachError']) assert.ok(await sichtbar(id), id);
+  assert.equal(await seite.inputValue('[id$=inputStreckeEinfach]'), 'abc', 'die Eingabe bleibt stehen');
 
   await fahrt(`03.02.${jahr}`, 'Kassel', 35, true);
   assert.deepEqual(await zeilen('grdDienstfahrtenAktuell'), [['', `03.02.${jahr}`, 'Kassel', 'Ziel Kassel', '35', '70']]);

@@ -226,7 +226,8 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
                 konfigObj.setKonfValues(vorname, nachname, strasse, plz, ort, persnum, auftrnr,
                                             abt, bank, blz, ktonr, empfAdmin, kopie);
 
-                if(konfigObj.saveToList())
+                bool gespeichert = konfigObj.saveToList();
+                if(gespeichert)
                 {
                     lblKonfInfo.Text = helper.GetLocalizedString("d_SpeichernErfolg");
                 }
@@ -239,11 +240,11 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
 
 
                 //Redirect nach Hauptübersichtsseite
-                if (konfigObjOld == null)
+                if (konfigObjOld == null && gespeichert)
                 {
-                    // After a first save the page is requested again without its query string, so
-                    // the menu leaves the forced settings page. The info label set above is not
-                    // seen after the redirect.
+                    // After a successful first save the page is requested again without its query
+                    // string, so the menu leaves the forced settings page. The info label set
+                    // above is not seen after the redirect; a failed save stays to show it.
                     Response.Redirect(Request.Url.AbsolutePath);
                 }
             }
