@@ -142,11 +142,11 @@ namespace Dienstfahrten.Tests
         {
             Fahrt(new DateTime(Jahr, 4, 4), "Gießen", 10, 10);
             Einstellungen("IT", false);
+            SPList einstellungen = Web.Lists["Dienstfahrten Einstellungen"];
             // ein Eintrag, der direkt in der Liste angelegt wird
-            Web.Lists["Dienstfahrten Einstellungen"].Items.Add().Update();
+            einstellungen.Items.Add().Update();
 
-            foreach (SPListItem item in new[] { Web.Lists["Dienstfahrten Liste"].GetItemById(1),
-                Web.Lists["Dienstfahrten Einstellungen"].GetItemById(1), Web.Lists["Dienstfahrten Einstellungen"].GetItemById(2) })
+            foreach (SPListItem item in new[] { Web.Lists["Dienstfahrten Liste"].GetItemById(1), einstellungen.GetItemById(1), einstellungen.GetItemById(2) })
             {
                 Assert.True(item.HasUniqueRoleAssignments);
                 string rechte = string.Join(" ", item.RoleAssignments.Cast<SPRoleAssignment>().Select(r =>
