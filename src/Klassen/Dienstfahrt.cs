@@ -85,10 +85,9 @@ namespace Dienstfahrten.Klassen
                 }
 
 
-                SPListItem listItem = null;
                     // Always adds a new item and never updates an existing one. SystemUpdate runs
                     // first so the item has an ID, which is then stored as Title.
-                    listItem = currentList.Items.Add();
+                    SPListItem listItem = currentList.Items.Add();
                     listItem.SystemUpdate();
 
                     listItem["Title"] = listItem.ID;
@@ -188,21 +187,20 @@ namespace Dienstfahrten.Klassen
             bool result = false;
             try
             {
-                int _coutOfNullValues = 0;
+                int failedState = 0;
                 if (values.Length > 7)
                 {
                     throw new IndexOutOfRangeException("Allowed size is 7");
                 }
-                 if (values[0] == null || values[0].GetType() != default(DateTime).GetType()) { _coutOfNullValues++; }
-                    string _string = "a";
-                if (values[1] == null || values[1].GetType() != _string.GetType()) { _coutOfNullValues++; }
-                if (values[2] == null || values[2].GetType() != _string.GetType()) { _coutOfNullValues++; }
-                if (values[3] == null || values[3].GetType() !=0.GetType()) { _coutOfNullValues++; }
-                if (values[4] == null || values[4].GetType() != 0.GetType()) { _coutOfNullValues++; }
-                if (values[5] == null || values[5].GetType() != false.GetType()) { _coutOfNullValues++; }
-                if (values[6] == null || values[6].GetType() != false.GetType()) { _coutOfNullValues++; }
+                 if (values[0] == null || values[0].GetType() != typeof(DateTime)) { failedState++; }
+                if (values[1] == null || values[1].GetType() != typeof(string)) { failedState++; }
+                if (values[2] == null || values[2].GetType() != typeof(string)) { failedState++; }
+                if (values[3] == null || values[3].GetType() != typeof(int)) { failedState++; }
+                if (values[4] == null || values[4].GetType() != typeof(int)) { failedState++; }
+                if (values[5] == null || values[5].GetType() != typeof(bool)) { failedState++; }
+                if (values[6] == null || values[6].GetType() != typeof(bool)) { failedState++; }
 
-                result = _coutOfNullValues == 0 ? true : false;
+                result = failedState == 0;
             }
             catch (Exception e)
             {

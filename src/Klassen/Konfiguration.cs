@@ -184,13 +184,13 @@ namespace Dienstfahrten.Klassen
                 this.Bank = (konf["Bank"] != null) ? konf["Bank"].ToString() : null;
                 this.BLZ = (konf["BLZ"] != null) ? Convert.ToInt64((konf["BLZ"]).ToString()) : 0;
                 this.KtoNr = (konf["KtoNr"] != null) ? Convert.ToInt64((konf["KtoNr"]).ToString()) : 0;
-                this.Empfaenger = (SPUser)helper.getSPUserFromField("Empfaenger", konf);
+                this.Empfaenger = helper.getSPUserFromField("Empfaenger", konf);
                 // Appending an empty string turns the stored value into text that Boolean.Parse
                 // accepts, like "True".
                 this.Kopie = (konf["Kopie"] != null) ? Boolean.Parse((konf["Kopie"]) + "") : false;
                 
                 // The author is kept separately because settings are looked up by author.
-                this.Benutzer = (SPUser)helper.getSPUserFromFieldId(Microsoft.SharePoint.SPBuiltInFieldId.Author, konf);
+                this.Benutzer = helper.getSPUserFromFieldId(Microsoft.SharePoint.SPBuiltInFieldId.Author, konf);
 
             }
             catch (ArgumentException ex){
@@ -232,9 +232,7 @@ namespace Dienstfahrten.Klassen
                                     </Eq>
                                 </Where>", SecurityElement.Escape(user.Name));
 
-            SPListItemCollection queryResults = this.currentList.GetItems(query);
-
-            return queryResults;
+            return this.currentList.GetItems(query);
         }
 
         /// <summary>
@@ -268,52 +266,52 @@ namespace Dienstfahrten.Klassen
                 }
                 // Types must match exactly; for example an Int64 passed as PLZ fails because only
                 // Int32 is accepted.
-                if (values[0] == null || values[0].GetType() != "a".GetType())
+                if (values[0] == null || values[0].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[1] == null || values[1].GetType() != "a".GetType())
+                if (values[1] == null || values[1].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[2] == null || values[2].GetType() != "a".GetType())
+                if (values[2] == null || values[2].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[3] == null || values[3].GetType() != 0.GetType())
+                if (values[3] == null || values[3].GetType() != typeof(Int32))
                 {
                     failedState++;
                 }
-                if (values[4] == null || values[4].GetType() != "a".GetType())
+                if (values[4] == null || values[4].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[5] == null || values[5].GetType() != 0.GetType())
+                if (values[5] == null || values[5].GetType() != typeof(Int32))
                 {
                     failedState++;
                 }
-                if (values[6] == null || values[6].GetType() != "a".GetType())
+                if (values[6] == null || values[6].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[7] == null || values[7].GetType() != "a".GetType())
+                if (values[7] == null || values[7].GetType() != typeof(String))
                 {
                     failedState++;
                 }
 
-                if (values[8] == null || values[8].GetType() != "a".GetType())
+                if (values[8] == null || values[8].GetType() != typeof(String))
                 {
                     failedState++;
                 }
-                if (values[9] == null || values[9].GetType() != 0L.GetType())
+                if (values[9] == null || values[9].GetType() != typeof(Int64))
                 {
                     failedState++;
                 }
-                if (values[10] == null || values[10].GetType() != 0L.GetType())
+                if (values[10] == null || values[10].GetType() != typeof(Int64))
                 {
                     failedState++;
                 }
-                if (values[12] == null || values[12].GetType() != false.GetType())
+                if (values[12] == null || values[12].GetType() != typeof(Boolean))
                 {
                     failedState++;
                 }
