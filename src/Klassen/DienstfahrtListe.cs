@@ -142,14 +142,12 @@ namespace Dienstfahrten.Klassen
             // the caller's own rights.
             SPSecurity.RunWithElevatedPrivileges(delegate ()
             {
-                Log log = new Log();
                 using (SPSite site = new SPSite(currentWeb.Site.ID))
                 {
                     using (SPWeb web = site.OpenWeb(currentWeb.ID))
                     {
-                        SPListItemCollection items = null;
                         SPList currentlist = web.Lists[ListName];
-                        items = currentlist.GetItems(rs);
+                        SPListItemCollection items = currentlist.GetItems(rs);
                         if (items != null && items.Count > 0)
                         {
                             foreach (SPListItem item in items)
@@ -305,8 +303,7 @@ namespace Dienstfahrten.Klassen
             {
                 // First month of the quarter, for example quarter 3 gives 3 * 3 - 2 = 7 (July).
                 int startMonthOfQuarter = quarter * 3 - 2;
-                DateTime ret = new DateTime(year, startMonthOfQuarter, 1);
-                return ret;
+                return new DateTime(year, startMonthOfQuarter, 1);
             }
             else
             {
@@ -321,12 +318,11 @@ namespace Dienstfahrten.Klassen
             if (quarter >= 1 && quarter <= 4 &&
                 year >= 0 && year <= 9999)
             {
-                int startYearOfQuarter = quarter * 3 - 2;
-                DateTime quarterStartDate = new DateTime(year, startYearOfQuarter, 1);
+                int startMonthOfQuarter = quarter * 3 - 2;
+                DateTime quarterStartDate = new DateTime(year, startMonthOfQuarter, 1);
                 // Start of the next quarter minus one day, for example quarter 4 gives October 1
                 // plus 3 months, which is January 1, minus one day, which is December 31.
-                DateTime ret = quarterStartDate.AddMonths(3).AddDays(-1);
-                return ret;
+                return quarterStartDate.AddMonths(3).AddDays(-1);
             }
             else
             {

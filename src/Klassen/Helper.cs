@@ -128,8 +128,7 @@ namespace Dienstfahrten.Klassen
             {
                 // Falls back to the key itself when the resource file or entry is missing, so
                 // callers always get non-null text.
-                string value = HttpContext.GetGlobalResourceObject("dienstfahrt", key, CultureInfo.CurrentCulture).ToString();
-                return value;
+                return HttpContext.GetGlobalResourceObject("dienstfahrt", key, CultureInfo.CurrentCulture).ToString();
             }
             catch { 
                 return key; 
