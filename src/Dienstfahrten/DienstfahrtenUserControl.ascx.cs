@@ -52,7 +52,6 @@ namespace Dienstfahrten.Dienstfahrten
         public void loadData(SPWeb currentWeb)
         {
             //Favoriten laden
-            Dienstfahrt df = new Dienstfahrt(currentWeb);
             DienstfahrtListe favTable = new DienstfahrtListe(currentWeb);
             grdFavoriten.DataSource = helper.sortiere(favTable.getFavorites(string.Empty), ViewState);
             grdFavoriten.DataBind();          //fÃ¼llt die GridView per ViewState
@@ -260,10 +259,8 @@ namespace Dienstfahrten.Dienstfahrten
             Konfiguration cfgTmp = (Konfiguration)kfg.getByUser(currentWeb.CurrentUser);
             //richtige Dienstfahrten zusammenstellen
             DienstfahrtListe dfliste = new DienstfahrtListe(currentWeb);
-            List<object> datensaetze = new List<object>();
-            
             //getliste holt immer nur die Dienstfahrten die dieses Jahr, nicht verschickt und nicht favorit ist
-            datensaetze = dfliste.getListbyAktuellesJahr(false, false, null);
+            List<object> datensaetze = dfliste.getListbyAktuellesJahr(false, false, null);
             bool emailCheck = false;
             // dfliste was just constructed and is never null here; the real gate is a
             // configuration found for the current user.

@@ -45,7 +45,7 @@ namespace Dienstfahrten.EventReceiverDienstfahrtpers
 
                 /**
                  * According to the MSDN guides you should not cache any SharePoint objects
-                 * (SPSite, SPWitdh, ...) outside the SPSecurity.RunWithElevatedPrivileges.
+                 * (SPSite, SPWeb, ...) outside the SPSecurity.RunWithElevatedPrivileges.
                  * Therefor, just opening a new instance of the SPSite and SPWeb.
                  **/
                 using (SPSite site = new SPSite(item.ParentList.ParentWeb.Site.ID))

@@ -117,9 +117,9 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
                 string[] s = currentWeb.CurrentUser.Name.Split(',');
                 if (s.Length == 3)
                 {
-                    InputVorname.Text = s[1].ToString().Trim();
-                    InputNachname.Text = s[0].ToString().Trim();
-                    InputAbt.Text = s[2].ToString().Trim();
+                    InputVorname.Text = s[1].Trim();
+                    InputNachname.Text = s[0].Trim();
+                    InputAbt.Text = s[2].Trim();
                 }
 
 
@@ -218,10 +218,9 @@ namespace Dienstfahrten.ControlTemplates.Dienstfahrten
                 Konfiguration konfigObj = new Konfiguration(currentWeb);
 
                 //Alten Stand holen, um auf SPListItem zugreifen zu können
-                Konfiguration konfigObjOld = new Konfiguration(currentWeb);
                 // The stored settings are read before saving; null means this is the user's first
                 // save.
-                konfigObjOld = (Konfiguration)konfigObj.getByUser(currentWeb.CurrentUser);
+                Konfiguration konfigObjOld = (Konfiguration)konfigObj.getByUser(currentWeb.CurrentUser);
 
                 konfigObj.setKonfValues(vorname, nachname, strasse, plz, ort, persnum, auftrnr,
                                             abt, bank, blz, ktonr, empfAdmin, kopie);
