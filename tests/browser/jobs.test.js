@@ -34,19 +34,19 @@ async function fahrt(datum, von, km, hinUndZurueck = false) {
   await klick(seite, '[id$=imgSaveDienstfahrt]');
 }
 
-test('1 Öffnen ohne Einstellungen erzwingt die Einstellungsseite', async () => {
+test('Öffnen ohne Einstellungen erzwingt die Einstellungsseite', async () => {
   await seite.goto(site.url + 'Dienstfahrten.aspx');
   assert.ok(await sichtbar('InputVorname'));
   assert.ok(await aktiv('konfDiv'));
 });
 
-test('3 ohne Einstellungen führt jedes Menü zu den Einstellungen', async () => {
+test('ohne Einstellungen führt jedes Menü zu den Einstellungen', async () => {
   await klick(seite, 'text=Dienstfahrtenliste');
   assert.ok(await sichtbar('InputVorname'));
   assert.ok(await aktiv('konfDiv'));
 });
 
-test('2 Einstellungen: Vorbelegung, Prüfung, Speichern und erneutes Öffnen', async () => {
+test('Einstellungen: Vorbelegung, Prüfung, Speichern und erneutes Öffnen', async () => {
   assert.equal(await seite.inputValue('[id$=InputNachname]'), 'Muster');
   assert.equal(await seite.inputValue('[id$=InputVorname]'), 'Max');
   assert.equal(await seite.inputValue('[id$=InputAbt]'), 'Vertrieb');
@@ -73,7 +73,7 @@ test('2 Einstellungen: Vorbelegung, Prüfung, Speichern und erneutes Öffnen', a
   assert.equal(await text('lblKonfInfo'), 'Die Daten wurden gespeichert.');
 });
 
-test('3 das Menü wechselt die Seiten und markiert den Eintrag', async () => {
+test('das Menü wechselt die Seiten und markiert den Eintrag', async () => {
   await klick(seite, 'text=Dienstfahrtenliste');
   assert.ok(await sichtbar('grdDienstfahrtListe') || await sichtbar('lblSummierteStrecke'));
   assert.ok(await aktiv('dlDiv'));
@@ -83,7 +83,7 @@ test('3 das Menü wechselt die Seiten und markiert den Eintrag', async () => {
   assert.ok(await aktiv('dfDiv'));
 });
 
-test('4 Dienstfahrt erfassen: Prüfung, eingegebenes Datum, Hin- und Rückfahrt', async () => {
+test('Dienstfahrt erfassen: Prüfung, eingegebenes Datum, Hin- und Rückfahrt', async () => {
   await seite.fill('[id$=inputDatum]', '');
   await seite.fill('[id$=inputStreckeEinfach]', 'abc');
   await klick(seite, '[id$=imgSaveDienstfahrt]');
@@ -95,7 +95,7 @@ test('4 Dienstfahrt erfassen: Prüfung, eingegebenes Datum, Hin- und Rückfahrt'
   assert.equal(await text('lbldfSummierteStrecke'), '70');
 });
 
-test('5 Favoriten: speichern, sortieren, als einfache Fahrt laden, löschen', async () => {
+test('Favoriten: speichern, sortieren, als einfache Fahrt laden, löschen', async () => {
   for (const [von, km] of [['Fulda', 20], ['Alsfeld', 15]]) {
     await seite.fill('[id$=inputVon]', von);
     await seite.fill('[id$=inputNach]', 'Gießen');
@@ -115,14 +115,14 @@ test('5 Favoriten: speichern, sortieren, als einfache Fahrt laden, löschen', as
   assert.deepEqual((await zeilen('grdFavoriten')).map((z) => z[1]), ['Alsfeld']);
 });
 
-test('6 Dienstfahrt in der Tabelle der Dienstfahrtseite löschen', async () => {
+test('Dienstfahrt in der Tabelle der Dienstfahrtseite löschen', async () => {
   await fahrt(`04.02.${jahr}`, 'Löschen', 5);
   assert.equal((await zeilen('grdDienstfahrtenAktuell')).length, 2);
   await klick(seite, `[id$=grdDienstfahrtenAktuell] tr:has-text("Löschen") [id*=imgbtnDelDienstfahrt]`);
   assert.deepEqual((await zeilen('grdDienstfahrtenAktuell')).map((z) => z[2]), ['Kassel']);
 });
 
-test('7 Senden von der Dienstfahrtseite an Empfänger und Kopie', async () => {
+test('Senden von der Dienstfahrtseite an Empfänger und Kopie', async () => {
   assert.equal(await seite.inputValue('[id$=btndfVerschicken]'), 'Dienstfahrten senden an Empfänger, Erika, Personal');
   await klick(seite, '[id$=btndfVerschicken]');
   assert.equal(await text('lbldfbtnVerschickenInfo'), 'Die Dienstfahrten wurden verschickt.');
@@ -134,7 +134,7 @@ test('7 Senden von der Dienstfahrtseite an Empfänger und Kopie', async () => {
   assert.match(mail, /<strong>70 km<\/strong>/);
 });
 
-test('8 Liste: Zeiträume, Verschickte, eigener Zeitraum, Senden, Löschen', async () => {
+test('Liste: Zeiträume, Verschickte, eigener Zeitraum, Senden, Löschen', async () => {
   const monat = String(new Date().getMonth() + 1).padStart(2, '0');
   await klick(seite, 'text=Dienstfahrt erfassen');
   await fahrt(`05.02.${jahr}`, 'Februar', 10);
@@ -186,7 +186,7 @@ test('8 Liste: Zeiträume, Verschickte, eigener Zeitraum, Senden, Löschen', asy
   assert.ok(!(await seite.isEnabled('[id$=btnVerschicken]')));
 });
 
-test('8 Liste: Blättern und Sortieren', async () => {
+test('Liste: Blättern und Sortieren', async () => {
   await klick(seite, 'text=Dienstfahrt erfassen');
   for (let tag = 1; tag <= 11; tag++) await fahrt(`${String(tag).padStart(2, '0')}.03.${jahr}`, `Ort${String(tag).padStart(2, '0')}`, tag);
   await klick(seite, 'text=Dienstfahrtenliste');
@@ -201,7 +201,7 @@ test('8 Liste: Blättern und Sortieren', async () => {
   assert.equal(await text('lblSummierteStrecke'), '66');
 });
 
-test('9 das Listen-Webpart allein zeigt die Listenseite', async () => {
+test('das Listen-Webpart allein zeigt die Listenseite', async () => {
   await seite.goto(site.url + 'DienstfahrtenListe.aspx');
   assert.ok(await aktiv('amDiv'));
   await klick(seite, '[id$=mrzDiv] a');
@@ -209,7 +209,7 @@ test('9 das Listen-Webpart allein zeigt die Listenseite', async () => {
   assert.equal(await text('lblSummierteStrecke'), '66');
 });
 
-test('1 ohne das Feature zeigt das Webpart den Hinweis', async () => {
+test('ohne das Feature zeigt das Webpart den Hinweis', async () => {
   const ohne = await starteSite(Number(process.env.DF_TEST_PORT || 8090) + 2, { DF_FEATURE: 'false' });
   try {
     const seite2 = await browser.newPage();
