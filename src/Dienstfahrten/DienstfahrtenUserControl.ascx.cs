@@ -54,7 +54,7 @@ namespace Dienstfahrten.Dienstfahrten
             //Favoriten laden
             DienstfahrtListe favTable = new DienstfahrtListe(currentWeb);
             grdFavoriten.DataSource = helper.sortiere(favTable.getFavorites(string.Empty), ViewState);
-            grdFavoriten.DataBind();          //fÃ¼llt die GridView per ViewState
+            grdFavoriten.DataBind();          //füllt die GridView per ViewState
             //DienstfahrtenAktuell laden
             DienstfahrtListe dfTable = new DienstfahrtListe(currentWeb);
 
@@ -91,7 +91,7 @@ namespace Dienstfahrten.Dienstfahrten
         }
         
         /// <summary>
-        /// init fÃ¼r den Controller. Hier werden alle Initialisierungen des Controllers ausgefÃ¼hrt.
+        /// init für den Controller. Hier werden alle Initialisierungen des Controllers ausgeführt.
         /// Diese Methode wird in der Page_Load Methode aufgerufen
         /// </summary>
         private void init() {
@@ -248,13 +248,13 @@ namespace Dienstfahrten.Dienstfahrten
 
         }
         /// <summary>
-        /// Click EventHandler fÃ¼r das Verschicken der per Mausklick ausgewÃ¤hlten Dienstfahrten
+        /// Click EventHandler für das Verschicken der per Mausklick ausgewählten Dienstfahrten
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         protected void btnVerschicken_click(object sender, System.EventArgs e)
         {
-            //Konfiguration prÃ¼fen ob ein Empfaenger vorhanden ist
+            //Konfiguration prüfen ob ein Empfaenger vorhanden ist
             Konfiguration kfg = new Konfiguration(currentWeb);
             Konfiguration cfgTmp = (Konfiguration)kfg.getByUser(currentWeb.CurrentUser);
             //richtige Dienstfahrten zusammenstellen
@@ -298,7 +298,7 @@ namespace Dienstfahrten.Dienstfahrten
             loadData(currentWeb);
         }
         /// <summary>
-        /// Click EventHandler fÃ¼r das entfernen von Dienstfahrten aus der Liste
+        /// Click EventHandler für das entfernen von Dienstfahrten aus der Liste
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
